@@ -24,6 +24,8 @@ public class CameraMobileController : MonoBehaviour
 		if (touchControl != null)
 		{
 			touchControl.OnTransform += HandleMobileTransform;
+			touchControl.OnDragStart += HandleMobileControlOnDragStart;
+			touchControl.OnDrag += HandleMobileDrag;
 		}
 	}
 

@@ -125,13 +125,12 @@ public class CameraNavigation : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Ignored while a move is running; zones outside 1..6 return without moving.
+	/// Ignored while a move is running; zones outside 1..6 return without moving and leave
+	/// translating false.
 	/// </summary>
 	public void TranslateTo(int zona)
 	{
 		if (translating == true) return;
-		
-		translating=true;
 		
 		Transform bufferCamara;
 		
@@ -158,6 +157,8 @@ public class CameraNavigation : MonoBehaviour
 		default:
 			return;
 		}
+		
+		translating=true;
 		
 		GameObject POCtrl = GameObject.Find("PermanentObjectsController");
 		if (POCtrl != null)
