@@ -31,8 +31,8 @@ void Start () {
 		// Set the positions of the particles
 		int i=0;
 		foreach (Vector3 t in positions) {
-			// TreeSize/2 is integer division, so a size of 3 lifts the tree by 1.
-			mTrees[i].position = new Vector3(t.x, t.y + TreeSize/2, t.z);
+			// Raised by half its size, so a size of 1 lifts the tree by 0.5.
+			mTrees[i].position = new Vector3(t.x, t.y + TreeSize/2f, t.z);
 			mTrees[i].size = TreeSize;
 			
 			++i;

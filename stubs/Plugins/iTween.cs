@@ -74,16 +74,14 @@ public class iTween : MonoBehaviour
 		Apply(t);
 		if (t < 1f) return;
 
-		if (mOnComplete != null) mOnCompleteTarget.SendMessage(mOnComplete, mOnCompleteParams);
+		// A loop is back at its start when it reports, so oncomplete may start it again from there.
 		if (mLoop)
 		{
 			mElapsed = 0;
 			Apply(0);
 		}
-		else
-		{
-			Destroy(this);
-		}
+		if (mOnComplete != null) mOnCompleteTarget.SendMessage(mOnComplete, mOnCompleteParams);
+		if (!mLoop) Destroy(this);
 	}
 
 	void Apply(float t)
