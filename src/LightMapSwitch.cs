@@ -15,7 +15,7 @@ public class LightMapSwitch : MonoBehaviour {
 	}
 	
 	IEnumerator LoadLightMap(){
-		var myAsset = new WWW(Application.dataPath +"../AssetBundles/"+assetBundle);
+		var myAsset = new WWW(Application.dataPath +"/../AssetBundles/"+assetBundle);
         yield return myAsset;
 
 		

@@ -20,7 +20,7 @@ public class LoadTexture : MonoBehaviour {
 	/// and textura[1] the bump map.
 	/// </summary>
 	IEnumerator LoadAssetBundle () {
-		var myAsset = new WWW(Application.dataPath +"../AssetBundles/"+assetBundle);
+		var myAsset = new WWW(Application.dataPath +"/../AssetBundles/"+assetBundle);
         yield return myAsset;
 			
 		// With materialSwitch every listed material gets the same textura[0]. Otherwise only the

@@ -231,8 +231,8 @@ public class POController : MonoBehaviour {
 
 	IEnumerator LoadTexturasInvierno()
 	{
-		// This request skips the bundle cache, and the URL is escaped before it is sent.
-		WWW myAsset = new WWW(WWW.EscapeURL(AssetBundleTexturasInvierno));
+		// This request skips the bundle cache; the address is passed as given.
+		WWW myAsset = new WWW(AssetBundleTexturasInvierno);
 		
 		// Wait for download to complete
 		yield return myAsset;

@@ -31,6 +31,7 @@ public class RotationControl : MonoBehaviour {
 
 		mMobileControl.OnDrag += this.HandleMobileControlOnDrag;
 		mMobileControl.OnDragStart += this.HandleMobileControlOnDragStart;
+		mMobileControl.OnMouseDrag += this.HandleOnMouseDrag;
 	}
 
 	Transform mCameraTm ;
