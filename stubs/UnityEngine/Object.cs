@@ -352,11 +352,17 @@ namespace UnityEngine
 		internal void Step()
 		{
 			if (m_Done) return;
-			if (!m_Routine.MoveNext())
+			try
 			{
-				m_Done = true;
-				return;
+				m_Done = !m_Routine.MoveNext();
 			}
+			catch (Exception ex)
+			{
+				// As in Unity, an error ends the coroutine and is logged.
+				Debug.LogError(ex);
+				m_Done = true;
+			}
+			if (m_Done) return;
 			m_Waiting = m_Routine.Current;
 			if (m_Waiting is WaitForSeconds) m_WaitUntil = Time.time + ((WaitForSeconds)m_Waiting).m_Seconds;
 		}
