@@ -133,7 +133,6 @@ namespace UnityEngine
 
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
 
-
 		public void Dispose() { }
 	}
 }
