@@ -156,14 +156,13 @@ public class CameraNavigation4 : MonoBehaviour
 
         if (useSlider)
         {
-            // Either branch replaces the joystick value above; touchControl.Speed is used without
-            // frame time.
+            // Either branch replaces the joystick value above.
             inputX = speed * slider.Speed * Time.deltaTime;
         }
         else
         {
             speed = cameraSpeed;
-            inputX = speed * touchControl.Speed;
+            inputX = speed * touchControl.Speed * Time.deltaTime;
         }
 		
 		MoveAcrossAnimation(inputX);
