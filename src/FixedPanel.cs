@@ -72,7 +72,7 @@ public class FixedPanel : MonoBehaviour
         transform.localPosition = Vector3.forward * Offset.z; 
     }
 
-    void Destroy() 
+    void OnDestroy() 
     {
         MeshFilter filter = GetComponent<MeshFilter>();
         if (filter != null) 

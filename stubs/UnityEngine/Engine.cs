@@ -175,6 +175,9 @@ namespace UnityEngine
 			{
 				foreach (Transform child in go.transform) DestroyNow(child.gameObject);
 				bool active = go.activeInHierarchy;
+				// Scripts go first, so their OnDestroy still finds the object's other components.
+				foreach (Component c in go.m_Components.ToArray())
+					if (c is MonoBehaviour) DestroyComponent(c, active);
 				foreach (Component c in go.m_Components.ToArray())
 				{
 					if (c is Transform) continue;
