@@ -117,19 +117,19 @@ public class SkiPlayerControl : MonoBehaviour {
 		Vector3 FrontRightRight = RightSki.transform.right;
 		
 		
-		// The impulse is scaled by Time.fixedTime, so the same input pushes harder the longer the
-		// scene has run.
+		// The impulse is scaled by the step, Time.fixedDeltaTime, so the same input pushes the same
+		// however long the scene has run.
 		LeftSki.AddForceAtPosition((FrontLeftFwd * mInputVector.z + 
 		                            FrontLeftRight * mInputVector.x)
-		        * Time.fixedTime * 2.0f, ForcePointFrontLeft.position, ForceMode.Impulse);
+		        * Time.fixedDeltaTime * 2.0f, ForcePointFrontLeft.position, ForceMode.Impulse);
 		
 		RightSki.AddForceAtPosition((FrontRightFwd * mInputVector.z
 		                             + FrontRightRight * mInputVector.x)
-		        * Time.fixedTime * 2.0f, ForcePointFrontRight.position, ForceMode.Impulse);
+		        * Time.fixedDeltaTime * 2.0f, ForcePointFrontRight.position, ForceMode.Impulse);
 		
 		// The body gets a quarter of the per-ski multiplier (0.5 against 2.0).
 		MainBody.AddForce((MainBody.transform.forward * mInputVector.z
-		                   + MainBody.transform.right * mInputVector.x) * Time.fixedTime * 0.5f, ForceMode.Impulse);
+		                   + MainBody.transform.right * mInputVector.x) * Time.fixedDeltaTime * 0.5f, ForceMode.Impulse);
 		
 	}
 	/*
