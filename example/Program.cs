@@ -41,7 +41,8 @@ public static class Program
 		player.m_GUISkin.button.fixedWidth = 150;
 		player.m_GUISkin.button.fixedHeight = 40;
 		player.m_GUISkin.button.fontSize = 20;
-		skier.AddComponent<CharacterMotor>();
+		// A gentle push, so the speed builds up over the first seconds of the run.
+		skier.AddComponent<CharacterMotor>().movement.acceleration = 2;
 		skier.AddComponent<FPSInputController>();
 		skier.AddComponent<KeyboardLook>();
 		skier.SetActive(true);
