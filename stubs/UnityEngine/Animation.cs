@@ -46,11 +46,6 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 
 		public float length { get { return clip.length; } }
-		public float normalizedTime
-		{
-			get { return length > 0 ? time / length : 0; }
-			set { time = value * length; }
-		}
 		public bool enabled { get { return m_Playing; } set { m_Playing = value; } }
 	}
 
@@ -109,11 +104,6 @@ namespace UnityEngine
 
 		public void CrossFade(string animation) { Play(animation); }
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-
-		public void Stop()
-		{
-			foreach (AnimationState s in m_States.Values) s.m_Playing = false;
-		}
 
 		internal void Advance(float deltaTime)
 		{

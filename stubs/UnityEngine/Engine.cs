@@ -18,8 +18,6 @@ namespace UnityEngine
 			Time.deltaTime = deltaTime;
 			Time.fixedDeltaTime = deltaTime;
 			Time.time += deltaTime;
-			Time.fixedTime += deltaTime;
-			Time.frameCount++;
 
 			foreach (MonoBehaviour b in Running())
 			{
@@ -33,7 +31,7 @@ namespace UnityEngine
 			foreach (GameObject go in GameObject.s_All.ToArray())
 			{
 				Rigidbody body = go.GetComponent<Rigidbody>();
-				if (body != null && go.activeInHierarchy && !body.isKinematic)
+				if (body != null && go.activeInHierarchy)
 					go.transform.position += body.velocity * deltaTime;
 			}
 			Call("Update");
@@ -333,16 +331,12 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float time { get; internal set; }
 		public static float fixedDeltaTime { get; internal set; }
-		public static float fixedTime { get; internal set; }
-		public static int frameCount { get; internal set; }
 
 		internal static void Reset()
 		{
 			deltaTime = 0;
 			time = 0;
 			fixedDeltaTime = 0.02f;
-			fixedTime = 0;
-			frameCount = 0;
 		}
 
 		static Time() { Reset(); }
@@ -351,7 +345,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Out.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
@@ -361,13 +354,8 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
 		WindowsPlayer = 2,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13
+		Android = 11
 	}
 
 	public static class Screen
@@ -387,7 +375,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0.9f; } }
 		public bool allowSceneActivation { get; set; }
 	}
 
@@ -459,7 +446,6 @@ namespace UnityEngine
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
 		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -480,7 +466,6 @@ namespace UnityEngine
 		static bool[] s_ButtonsDown = new bool[3];
 		static bool[] s_ButtonsUp = new bool[3];
 		static HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
-		static HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
 		static HashSet<KeyCode> s_KeysUp = new HashSet<KeyCode>();
 		static Dictionary<string, float> s_Axes = new Dictionary<string, float>();
 		static Touch[] s_Touches = new Touch[0];
@@ -501,11 +486,10 @@ namespace UnityEngine
 		public static void SetKey(KeyCode key, bool down)
 		{
 			if (s_Keys.Contains(key) == down) return;
-			if (down) { s_Keys.Add(key); s_KeysDown.Add(key); }
+			if (down) s_Keys.Add(key);
 			else { s_Keys.Remove(key); s_KeysUp.Add(key); }
 		}
 		public static bool GetKey(KeyCode key) { return s_Keys.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return s_KeysUp.Contains(key); }
 
 		public static void SetAxis(string axisName, float value) { s_Axes[axisName] = value; }
@@ -518,13 +502,11 @@ namespace UnityEngine
 		public static void SetTouches(params Touch[] touches) { s_Touches = touches; }
 		public static int touchCount { get { return s_Touches.Length; } }
 		public static Touch GetTouch(int index) { return s_Touches[index]; }
-		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
 
 		internal static void EndFrame()
 		{
 			s_ButtonsDown = new bool[3];
 			s_ButtonsUp = new bool[3];
-			s_KeysDown.Clear();
 			s_KeysUp.Clear();
 		}
 

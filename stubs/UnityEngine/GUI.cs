@@ -112,27 +112,17 @@ namespace UnityEngine
 	}
 
 	// Reads a local path or file:// URL at once; no network.
-	public sealed class WWW : IDisposable
+	public sealed class WWW
 	{
-		public string url { get; private set; }
 		public bool isDone { get { return true; } }
-		public string error { get; private set; }
-		public byte[] bytes { get; private set; }
 		public AssetBundle assetBundle { get; private set; }
 
 		public WWW(string url)
 		{
-			this.url = url;
 			string path = url.StartsWith("file://") ? url.Substring("file://".Length) : url;
 			if (Directory.Exists(path)) assetBundle = new AssetBundle(path);
-			else if (File.Exists(path)) bytes = File.ReadAllBytes(path);
-			else error = "Couldn't open file " + path;
 		}
 
-		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
-
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
-
-		public void Dispose() { }
 	}
 }

@@ -64,12 +64,6 @@ namespace UnityEngine
 			return (Object[])a;
 		}
 
-		public static Object FindObjectOfType(Type type)
-		{
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
-		}
-
 		public override bool Equals(object other) { return ReferenceEquals(this, other); }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
@@ -154,8 +148,6 @@ namespace UnityEngine
 			else if (was && !now) Engine.Deactivate(this);
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
-
 		public Component AddComponent(Type componentType)
 		{
 			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
@@ -196,8 +188,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public T GetComponentInChildren<T>() where T : Component { return (T)GetComponentInChildren(typeof(T)); }
 
 		public T[] GetComponents<T>() where T : Component
 		{
@@ -256,12 +246,10 @@ namespace UnityEngine
 		public Transform transform { get { return m_GameObject.transform; } }
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-		public bool CompareTag(string tag) { return m_GameObject.tag == tag; }
 
 		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return m_GameObject.GetComponent<T>(); }
 		public Component GetComponentInChildren(Type type) { return m_GameObject.GetComponentInChildren(type); }
-		public T GetComponentInChildren<T>() where T : Component { return m_GameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponents<T>() where T : Component { return m_GameObject.GetComponents<T>(); }
 
 		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName, null); }
@@ -296,8 +284,6 @@ namespace UnityEngine
 					Engine.InvokeMessage(this, value ? "OnEnable" : "OnDisable", null);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return m_Enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -322,7 +308,7 @@ namespace UnityEngine
 			return StartCoroutine((IEnumerator)r);
 		}
 
-		public void StopAllCoroutines() { m_Coroutines.Clear(); }
+		internal void StopAllCoroutines() { m_Coroutines.Clear(); }
 	}
 
 	public class YieldInstruction { }

@@ -28,8 +28,6 @@ namespace UnityEngine
 			set { m_Projection = value; m_CustomProjection = true; }
 		}
 
-		public void ResetProjectionMatrix() { m_CustomProjection = false; }
-
 		// The camera-space point for a screen point at depth z in front of the camera.
 		Vector3 ScreenToLocal(Vector3 p)
 		{
@@ -104,8 +102,6 @@ namespace UnityEngine
 	{
 		public Vector3 point { get; set; }
 		public Vector3 normal { get; set; }
-
-		public ContactPoint(Vector3 point, Vector3 normal) : this() { this.point = point; this.normal = normal; }
 	}
 
 	// What the physics engine would pass to OnCollisionEnter/Stay/Exit; built by the host.
@@ -126,33 +122,22 @@ namespace UnityEngine
 	public enum ForceMode
 	{
 		Force = 0,
-		Impulse = 1,
-		VelocityChange = 2,
-		Acceleration = 5
+		Impulse = 1
 	}
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public float mass = 1f;
-		public bool isKinematic;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
+		// A unit mass: an impulse changes the velocity by the force.
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			switch (mode)
-			{
-			case ForceMode.Force: velocity += force / mass * Time.fixedDeltaTime; break;
-			case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-			case ForceMode.Impulse: velocity += force / mass; break;
-			default: velocity += force; break;
-			}
+			velocity += mode == ForceMode.Impulse ? force : force * Time.fixedDeltaTime;
 		}
 
 		// Only the linear part: no rotation is simulated.
-		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force, ForceMode.Force); }
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) { AddForce(force, mode); }
 	}
 

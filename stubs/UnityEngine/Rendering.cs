@@ -231,7 +231,6 @@ namespace UnityEngine
 	public sealed class LightmapData
 	{
 		public Texture2D lightmapFar;
-		public Texture2D lightmapNear;
 	}
 
 	public static class LightmapSettings

@@ -26,7 +26,6 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public void SetParent(Transform newParent) { SetParent(newParent, true); }
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
 			bool was = gameObject.activeInHierarchy;
@@ -105,13 +104,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		}
 
 		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
 		public void Rotate(Vector3 eulerAngles, Space relativeTo)
@@ -132,8 +124,5 @@ namespace UnityEngine
 		{
 			localRotation = localRotation * Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis);
 		}
-
-		public void LookAt(Vector3 worldPosition) { forward = worldPosition - position; }
-		public void LookAt(Transform target) { LookAt(target.position); }
 	}
 }
