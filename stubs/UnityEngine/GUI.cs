@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine, not the engine: GUIText, GUITexture and the immediate-mode GUI,
 // which records what the last OnGUI pass drew; WWW and AssetBundle on local paths.
-using System;
 using System.Collections.Generic;
 using System.IO;
 
