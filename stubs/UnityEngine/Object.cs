@@ -77,15 +77,8 @@ namespace UnityEngine
 	public sealed class RequireComponent : Attribute
 	{
 		public Type m_Type0;
-		public Type m_Type1;
-		public Type m_Type2;
 
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-		{
-			m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3;
-		}
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
@@ -152,11 +145,9 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-				{
-					if (t != null && GetComponent(t) == null)
-						AddComponent(t == typeof(Collider) ? typeof(BoxCollider) : t);
-				}
+				Type t = req.m_Type0;
+				if (GetComponent(t) == null)
+					AddComponent(t == typeof(Collider) ? typeof(BoxCollider) : t);
 			}
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			c.m_GameObject = this;
@@ -299,13 +290,11 @@ namespace UnityEngine
 			return c;
 		}
 
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName)
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), methodName);
 			if (m == null) throw new MissingMethodException(GetType().Name, methodName);
-			object r = m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
-			return StartCoroutine((IEnumerator)r);
+			return StartCoroutine((IEnumerator)m.Invoke(this, null));
 		}
 
 		internal void StopAllCoroutines() { m_Coroutines.Clear(); }
