@@ -51,6 +51,7 @@ public class SpeedSlider : MonoBehaviour
     public float acceleration = 10;     // acceleration per touch. faster taps = greater acceleration
     
     int indexTouch = -1;
+    Touch theTouch;                     // the held finger's touch, found by its fingerId
     
     public float HorizontalTouchZoneScale = 1;
     public float VerticalTouchZoneScale = 1;
@@ -146,7 +147,7 @@ public class SpeedSlider : MonoBehaviour
         {
             // If the latched finger is not found, theTouch keeps its default phase, so neither
             // branch below runs for it.
-            Touch theTouch = new Touch();
+            theTouch = new Touch();
             
             for (int i = 0;i < Input.touchCount; i++)
             {
@@ -194,20 +195,21 @@ public class SpeedSlider : MonoBehaviour
                     if (indexTouch == -1 || indexTouch != currTouch.fingerId)
                     {
                         indexTouch = currTouch.fingerId;
+                        theTouch = currTouch;
                         TouchDown();
+                        
+                        // Every other joystick is told about the finger just claimed, so it is
+                        // released there.
+                        foreach(MPJoystick joy in joysticks)
+                        {
+                            if (joy != this) // don't cancel ourself
+                            {
+                                joy.LatchedFinger(currTouch.fingerId);
+                            }
+                        }      
                         break;
                     }
                 }
-                
-                // Every other joystick is told about each touch seen, so a finger claimed
-                // elsewhere is released there.
-                foreach(MPJoystick joy in joysticks)
-                {
-                    if (joy != this) // don't cancel ourself
-                    {
-                        joy.LatchedFinger(currTouch.fingerId);
-                    }
-                }      
             }
         }  
     }
@@ -221,15 +223,13 @@ public class SpeedSlider : MonoBehaviour
         released = false;
         dragging = true;
         
-        // GetTouch takes an index, but indexTouch is a fingerId; the two only match while finger
-        // IDs equal their positions in the touch list.
-        yInicial = Input.GetTouch(indexTouch).position.y;
+        yInicial = theTouch.position.y;
         yMaximo = yInicial; 
     }
     
     void Drag()
     {
-        yMaximo = Input.GetTouch(indexTouch).position.y;
+        yMaximo = theTouch.position.y;
         diff = yMaximo - yInicial;
         // The clamp keeps the stretched bar, and so Speed, within the padded screen limits.
         diff = Mathf.Clamp(diff, maxDiffNeg, maxDiffPos);

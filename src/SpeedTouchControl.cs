@@ -31,6 +31,7 @@ public class SpeedTouchControl : MonoBehaviour
 	public float numTexturas = 5;
 
     int indexTouch = -1;
+    Touch theTouch;                     // the held finger's touch, found by its fingerId
 
 	public float inertia = 0.9f;		// Decay velocity. Lower = less intertia
 	public float stopThreshold = 0.1f;  // if you let go when its going very slow, stop it right away so you don't keep floating
@@ -130,7 +131,7 @@ public class SpeedTouchControl : MonoBehaviour
 
         if (Input.touchCount > 0)
         {
-            Touch theTouch = new Touch();
+            theTouch = new Touch();
 
             for (int i = 0; i < Input.touchCount; i++)
             {
@@ -179,16 +180,18 @@ public class SpeedTouchControl : MonoBehaviour
                     if (indexTouch == -1 || indexTouch != currTouch.fingerId)
                     {
                         indexTouch = currTouch.fingerId;
+                        theTouch = currTouch;
                         TouchDown();
-                        break;
-                    }
-                }
 
-                foreach (MPJoystick joy in joysticks)
-                {
-                    if (joy != this) // don't cancel ourself
-                    {
-                        joy.LatchedFinger(currTouch.fingerId);
+                        // Only the finger just claimed is released on the other joysticks.
+                        foreach (MPJoystick joy in joysticks)
+                        {
+                            if (joy != this) // don't cancel ourself
+                            {
+                                joy.LatchedFinger(currTouch.fingerId);
+                            }
+                        }
+                        break;
                     }
                 }
             }
@@ -206,7 +209,7 @@ public class SpeedTouchControl : MonoBehaviour
 		if (MouseControlled ) {
 			yInicial = Input.mousePosition.y;
 		} else {
-			yInicial = Input.GetTouch (indexTouch).position.y;
+			yInicial = theTouch.position.y;
 		}
 
 		// Speed starts from the zone centre, not from the press point, so pressing far from the
@@ -230,7 +233,7 @@ public class SpeedTouchControl : MonoBehaviour
 			if (MouseControlled) {
 				yInicial = Input.mousePosition.y;
 			} else {
-				yInicial = Input.GetTouch (indexTouch).position.y;
+				yInicial = theTouch.position.y;
 			}
 			
 			if (yInicial < touchZone.center.y) {
@@ -261,7 +264,7 @@ public class SpeedTouchControl : MonoBehaviour
 		} else if (MouseControlled) {
 			yMaximo = Input.mousePosition.y;
 		} else {
-			yMaximo = Input.GetTouch (indexTouch).position.y;
+			yMaximo = theTouch.position.y;
 		}
 
 		// Speed comes from the offset from the zone centre, not from the touch-down point.

@@ -86,22 +86,29 @@ public class FlyThroughTests : Scene
 		Assert.Equal(y, e.y, 2);
 	}
 
-	[Fact]
-	public void CameraNavigation4ArrowsScrubBySliderAndMouseOrStickTurns()
+	// CameraNavigation4 on an inactive camera; a SpeedSlider and a look stick centred on (550, 550).
+	CameraNavigation4 SliderAndStick()
 	{
 		SpeedSlider slider = (SpeedSlider)Control(typeof(SpeedSlider));
 		MPJoystick stick = (MPJoystick)Control(typeof(MPJoystick), 0.5f);
-		GameObject cam = Cam(typeof(CameraNavigation4));
-		CameraNavigation4 nav = cam.GetComponent<CameraNavigation4>();
+		CameraNavigation4 nav = Cam(typeof(CameraNavigation4)).GetComponent<CameraNavigation4>();
 		nav.clip = mClip;
-		nav.cameraSpeed = 4;
-		nav.backwardSpeed = 9;
 		nav.useSlider = true;
 		nav.slider = slider;
 		nav.RotationSpeed = 50;
-		nav.maxPitch = 30;
 		nav.TouchJoystickRotation = stick;
-		cam.SetActive(true);
+		return nav;
+	}
+
+	[Fact]
+	public void CameraNavigation4ArrowsScrubBySliderAndMouseOrStickTurns()
+	{
+		CameraNavigation4 nav = SliderAndStick();
+		SpeedSlider slider = nav.slider;
+		nav.cameraSpeed = 4;
+		nav.backwardSpeed = 9;
+		nav.maxPitch = 30;
+		nav.gameObject.SetActive(true);
 		Frames(1);
 		Assert.Equal(4 * 0.3f * 0.02f, Hold(KeyCode.UpArrow, 3), 5);
 		Frames(2);
@@ -125,6 +132,18 @@ public class FlyThroughTests : Scene
 		Input.SetTouches(T(0, TouchPhase.Began, 590, 550));
 		Frames(1);
 		Angles(30, 0.8f);
+	}
+
+	[Fact]
+	public void LookStickKeepsItsFingerWhileTheSliderIsActive()
+	{
+		SliderAndStick().gameObject.SetActive(true);
+		Application.platform = RuntimePlatform.Android;
+		Input.SetTouches(T(0, TouchPhase.Began, 590, 575));
+		Frames(1);
+		Input.SetTouches(T(0, TouchPhase.Stationary, 590, 575));
+		Frames(4);
+		Angles(2.5f, 184);
 	}
 
 	[Fact]
@@ -248,6 +267,19 @@ public class FlyThroughTests : Scene
 		Assert.Equal(-0.45f, touch.Speed, 5);
 		Frames(100);
 		Assert.Equal(0, touch.Speed);
+	}
+
+	[Theory]
+	[InlineData(typeof(SpeedSlider), 0.25f)]
+	[InlineData(typeof(SpeedTouchControl), 0.75f)]
+	public void HeldFingerIsReadByItsId(Type control, float speed)
+	{
+		Component c = Control(control);
+		Input.SetTouches(T(2, TouchPhase.Began, 50, 550));
+		Frames(1);
+		Input.SetTouches(T(2, TouchPhase.Moved, 50, 625));
+		Frames(10);
+		Assert.Equal(speed, Speed(c), 5);
 	}
 
 	[Fact]
