@@ -44,9 +44,9 @@ public class RotationControl : MonoBehaviour {
 
 	void HandleMobileControlOnDrag (Vector2 position, float distance)
 	{
-		// The delta is measured from where the drag started, not from the last event, so each
-		// event applies the whole offset so far.
+		// The delta is measured from the previous event, so each move turns the object once.
 		Vector3 delta = new Vector3(position.x - mStartDragPos.x, position.y - mStartDragPos.y, 0 );
+		mStartDragPos = position ;
 		
 		float rotX = delta.x * MouseSensitivityX;
 		float rotY = delta.y * MouseSensitivityY;

@@ -194,6 +194,8 @@ public class MainMenuTests : Scene
 		Transform one = Rotor(touch, 1), two = Rotor(touch, 2);
 		Input.SetTouches(Finger(100, TouchPhase.Began));
 		Frames(1);
+		Input.SetTouches(Finger(110));
+		Frames(1);
 		Input.SetTouches(Finger(130));
 		Frames(1);
 		Input.SetTouches();
