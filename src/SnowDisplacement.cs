@@ -22,9 +22,9 @@ public class SnowDisplacement: MonoBehaviour {
 		if(m_Motor)
 		{
 			m_Player = m_Motor.gameObject.GetComponent<Player> ();
-			// Emission scales with speed relative to this maximum; a zero maximum would divide by
-			// zero.
-			m_MaxSpeed = m_Motor.movement.maxForwardSpeed;
+			// Emission scales with speed relative to this maximum, in km/h as currentSpeed; a zero
+			// maximum would divide by zero.
+			m_MaxSpeed = m_Motor.movement.maxForwardSpeed * 3.6f;
 		}
 	}
 	

@@ -228,13 +228,13 @@ public class RaceTests : Scene
 		Assert.False(spray.enableEmission);
 		skis.SendMessage("OnCollisionEnter", onSnow);
 		Assert.True(spray.enableEmission);
-		Assert.Equal(36 * 50 / 10f, spray.emissionRate, 3);
-		Assert.Equal(36 * 0.2f / 10, spray.startSize, 3);
+		Assert.Equal(50, spray.emissionRate, 3);
+		Assert.Equal(0.2f, spray.startSize, 3);
 
 		Input.SetAxis("Vertical", 0.5f);
 		Frames(30);
 		skis.SendMessage("OnCollisionStay", onSnow);
-		Assert.Equal(18 * 50 / 10f, spray.emissionRate, 3);
+		Assert.Equal(25, spray.emissionRate, 3);
 		skis.SendMessage("OnCollisionExit", onSnow);
 		skis.SendMessage("OnCollisionEnter", onSnow);
 		Assert.False(spray.enableEmission);
