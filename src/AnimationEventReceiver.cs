@@ -14,8 +14,8 @@ public class AnimationEventReceiver : MonoBehaviour {
 			animation["CabinasUp"].speed = 1;
 		animation["CabinasUp"].time = time;
 		animation.Play("CabinasUp");
-		if (posiciones != null) {
-			// One entry per segment, so posiciones needs at least one element.
+		if (posiciones != null && posiciones.Length > 0) {
+			// One entry per segment; an empty array has no segments.
 			forwards = new Vector3[posiciones.Length-1];
 			CalculaForward();
 		}

@@ -47,6 +47,8 @@ public class CameraNavigation4 : MonoBehaviour
 		backwardSpeed = cameraSpeed * 0.5f;
 		
 		mRotation = transform.localEulerAngles;
+		// Read back in 0..360; an upward pitch such as 355 becomes -5 for the pitch clamp.
+		if (mRotation.x > 180) mRotation.x -= 360;
 		
 		animation[clip.name].time = 0;
 		// Speed 0 keeps the clip paused, so its time changes only through MoveAcrossAnimation.

@@ -65,6 +65,8 @@ public class CameraNavigation5 : MonoBehaviour {
 
             // Starting from the current angles keeps rotation continuous between drags.
             pitchAngle = transform.eulerAngles.x;
+            // Read back in 0..360; an upward pitch such as 355 becomes -5 for the pitch clamp.
+            if (pitchAngle > 180) pitchAngle -= 360;
             yawAngle = transform.eulerAngles.y;
 
             pitchAngle += Input.GetAxis("Mouse Y") * RotationSpeed * invertedY;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.IO;
+using System.Globalization;
 using System.Collections.Generic;
 
 /// <summary>
@@ -52,13 +53,13 @@ void Start () {
 		using(StreamReader sr = new StreamReader(positionsFile)){
 				while(!sr.EndOfStream){
 				 	string line = sr.ReadLine();
-					// Decimal commas become dots, so "1,5" reads as 1.5. Fields are split on
-					// spaces or tabs.
-					string[] result = line.Replace(',', '.').Trim(splitters).Split(splitters);
+					// Decimal commas become dots, so "1,5" reads as 1.5 in any locale. Fields are split
+					// on runs of spaces or tabs.
+					string[] result = line.Replace(',', '.').Trim(splitters).Split(splitters, StringSplitOptions.RemoveEmptyEntries);
 					// Lines with fewer than three fields are skipped and not counted.
 					if (result.Length >= 3)
 					{
-						positions.Add (new Vector3(float.Parse(result[0]), float.Parse(result[1]), float.Parse(result[2])));
+						positions.Add (new Vector3(float.Parse(result[0], CultureInfo.InvariantCulture), float.Parse(result[1], CultureInfo.InvariantCulture), float.Parse(result[2], CultureInfo.InvariantCulture)));
 						TreeCount++;
 					}
 				}

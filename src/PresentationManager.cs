@@ -26,8 +26,9 @@ public class PresentationManager : MonoBehaviour {
 	IEnumerator Start(){
 		
 			mAsync = Application.LoadLevelAsync(LevelName);
-			// The scene loads in the background but stays hidden until IsDone is set to true.
-			mAsync.allowSceneActivation = false;
+			// The scene loads in the background but stays hidden until IsDone is set to true, which
+			// may already have happened.
+			mAsync.allowSceneActivation = mIsDone;
 		
 			yield return mAsync;
 	}

@@ -72,6 +72,8 @@ public class SliderAndTouch : MonoBehaviour
 
             //Get the default camera rotation
             mEulerRotation = Camera.main.transform.localEulerAngles;
+            // Read back in 0..360; an upward pitch such as 355 becomes -5 for the pitch clamp.
+            if (mEulerRotation.x > 180) mEulerRotation.x -= 360;
         }
 
     }

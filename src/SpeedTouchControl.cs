@@ -63,7 +63,7 @@ public class SpeedTouchControl : MonoBehaviour
 		// The object is placed at the zone centre, halfway between the near and far clip planes.
 		transform.position = orthoCam.ScreenToWorldPoint(new Vector3(touchZone.center.x, touchZone.center.y, 0));
 		float dist = orthoCam.nearClipPlane + ((orthoCam.farClipPlane - orthoCam.nearClipPlane) / 2);
-		transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - dist);
+		transform.position = transform.position + orthoCam.transform.forward * dist;
 
 		float heightscale = (touchZone.height / Screen.height);
 		float widthscale = (1f / numTexturas) * heightscale;

@@ -208,6 +208,41 @@ public class FlyThroughTests : Scene
 		Angles(300, 180 + 8 * 10 * 20 * 0.02f);
 	}
 
+	// A camera pitched up 5 degrees reads 355; a still look finger, or idle sticks, keep that pitch.
+	[Theory]
+	[InlineData(typeof(SliderAndTouch), typeof(SpeedSlider), "MoveSlider")]
+	[InlineData(typeof(AnimatedSliderAndTouch), typeof(SpeedTouchControl), "MoveSlider")]
+	[InlineData(typeof(PadAndTouch), typeof(MPJoystick), "TouchJoystickMove")]
+	[InlineData(typeof(VirtualGamePad), typeof(MPJoystick), "TouchJoystick")]
+	public void LookKeepsAnUpwardStartingPitch(Type script, Type control, string field)
+	{
+		Component c = Control(control);
+		GameObject cam = Join(script, field, c, "TouchJoystickRotation", c);
+		cam.transform.rotation = Quaternion.Euler(-5, 180, 0);
+		cam.SetActive(true);
+		Input.SetTouches(T(0, TouchPhase.Began, 700, 300));
+		Frames(2);
+		Angles(355, 180);
+	}
+
+	[Theory]
+	[InlineData(typeof(CameraNavigation4))]
+	[InlineData(typeof(CameraNavigation5))]
+	public void DragKeepsAnUpwardStartingPitchWithinTheLimits(Type script)
+	{
+		GameObject cam = script == typeof(CameraNavigation4) ? SliderAndStick().gameObject : Cam(script);
+		Component nav = cam.GetComponent(script);
+		script.GetField("clip").SetValue(nav, mClip);
+		script.GetField("limitPitch")?.SetValue(nav, true);
+		script.GetField("minPitch").SetValue(nav, -10f);
+		script.GetField("maxPitch").SetValue(nav, 20f);
+		cam.transform.rotation = Quaternion.Euler(-5, 180, 0);
+		cam.SetActive(true);
+		Input.SetMouseButton(0, true);
+		Frames(1);
+		Angles(355, 180);
+	}
+
 	[Fact]
 	public void VirtualGamePadScrubsAndTurnsFasterNearCentre()
 	{
@@ -255,6 +290,8 @@ public class FlyThroughTests : Scene
 		SpeedTouchControl touch = (SpeedTouchControl)Control(typeof(SpeedTouchControl));
 		Input.SetTouches(T(0, TouchPhase.Began, 50, 550));
 		Frames(1);
+		// Halfway between the clip planes in front of the camera: 0.3 + (1000 - 0.3) / 2.
+		Assert.Equal(500.15f, touch.transform.position.z, 3);
 		Input.SetTouches(T(0, TouchPhase.Moved, 50, 500));
 		Frames(3);
 		Assert.Equal(-0.2f, touch.Speed, 5);

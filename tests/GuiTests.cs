@@ -174,6 +174,18 @@ public class GuiTests : Scene
 	}
 
 	[Fact]
+	public void PresentationActivatesWhenReleasedBeforeItsStart()
+	{
+		PresentationIsDoneTrigger trigger = Inactive<PresentationIsDoneTrigger>();
+		trigger.Presentation = Inactive<PresentationManager>();
+		trigger.Presentation.LevelName = "Pistas";
+		trigger.gameObject.SetActive(true);
+		trigger.Presentation.gameObject.SetActive(true);
+		Frames(2);
+		Assert.Equal("Pistas", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void ButtonShowsDownAndClicksOnReleaseInside()
 	{
 		Button button = Inactive<Button>();

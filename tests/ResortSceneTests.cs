@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using CaldeVio;
 using UnityEngine;
@@ -105,8 +106,11 @@ public class ResortSceneTests : Scene
 		receiver.animation.GetClip("CabinasUp").AddEvent(new AnimationEvent { time = 1, functionName = "OnAnimationEvent" });
 		receiver.time = 0.5f;
 		receiver.transform.position = new Vector3(1, 2, 3);
+		receiver.posiciones = new Transform[0];
 
-		Assert.DoesNotContain("Animation event", Console(() => { Run(receiver); Frames(19); }));
+		string log = Console(() => { Run(receiver); Frames(19); });
+		Assert.DoesNotContain("Animation event", log);
+		Assert.DoesNotContain("Exception", log);
 		Assert.Equal(0.9f, receiver.animation["CabinasUp"].time, 3);
 		Assert.Contains("Animation event received. \nPosition = (1.0, 2.0, 3.0)", Console(() => Frames(6)));
 	}
@@ -174,9 +178,15 @@ public class ResortSceneTests : Scene
 	public void ParticleTreesSetsATreeALineRaisedByHalfItsSize()
 	{
 		string file = Path.GetTempFileName();
-		File.WriteAllText(file, "1 2 3\n4,5\t6 7,25\n8 9\n");
+		File.WriteAllText(file, "1  2 3\n4,5\t6 7,25\n8 9\n");
 		ParticleSystem.Particle[] trees = new ParticleSystem.Particle[3];
-		Assert.Equal(2, Trees(file).GetParticles(trees));
+		CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)culture.Clone();
+		// A decimal-comma locale, where a dot groups thousands, reads the same file.
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try { Assert.Equal(2, Trees(file).GetParticles(trees)); }
+		finally { CultureInfo.CurrentCulture = culture; }
 		File.Delete(file);
 		Assert.Equal(new Vector3(1, 2.5f, 3), trees[0].position);
 		Assert.Equal(new Vector3(4.5f, 6.5f, 7.25f), trees[1].position);
