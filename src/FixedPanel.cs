@@ -34,17 +34,21 @@ public class FixedPanel : MonoBehaviour
 
         if (ScreenSizeChangeObserver != null)
         {
-            ScreenSizeChangeObserver.OnScreenSizeChanged += (int newWidth, int newHeight) =>
-                {
-                    AdjustScale(newWidth, newHeight);
-                    BuildGeometry();
-                    SetPositions();
-                };
+            ScreenSizeChangeObserver.OnScreenSizeChanged += HandleOnScreenSizeChanged;
         }
 
         // Runs once at startup with the current resolution; later resizes go through the observer
-        // callback above.
+        // callback below.
         AdjustScale(Screen.width, Screen.height);
+        BuildGeometry();
+        SetPositions();
+    }
+
+    void HandleOnScreenSizeChanged(int newWidth, int newHeight)
+    {
+        AdjustScale(newWidth, newHeight);
+        // The mesh of the last build is freed before the rebuild makes a new one.
+        Destroy(GetComponent<MeshFilter>().sharedMesh);
         BuildGeometry();
         SetPositions();
     }
@@ -74,6 +78,12 @@ public class FixedPanel : MonoBehaviour
 
     void OnDestroy() 
     {
+        // The observer may outlive this panel, so the handler goes with it.
+        if (ScreenSizeChangeObserver != null)
+        {
+            ScreenSizeChangeObserver.OnScreenSizeChanged -= HandleOnScreenSizeChanged;
+        }
+
         MeshFilter filter = GetComponent<MeshFilter>();
         if (filter != null) 
         {
@@ -92,7 +102,8 @@ public class FixedPanel : MonoBehaviour
     {
 
         MeshFilter filter = GetComponent<MeshFilter>();
-        // A new mesh is made on every rebuild, including each screen size change.
+        // A new mesh is made on every rebuild, including each screen size change, whose handler
+        // frees the old one.
         Mesh mesh = new Mesh();
         filter.mesh = mesh;
 

@@ -38,13 +38,19 @@ public class GUITextScaler : MonoBehaviour
         
         if (ScreenSizeChangeObserver != null)
         {
-            ScreenSizeChangeObserver.OnScreenSizeChanged += (int newWidth, int newHeight) =>
-            {
-                AdjustGUIText(newWidth, newHeight);
-            };
+            ScreenSizeChangeObserver.OnScreenSizeChanged += AdjustGUIText;
         }
 
         AdjustGUIText(Screen.width, Screen.height);
+    }
+
+    // The observer may outlive this text, so the handler goes with it.
+    void OnDestroy()
+    {
+        if (ScreenSizeChangeObserver != null)
+        {
+            ScreenSizeChangeObserver.OnScreenSizeChanged -= AdjustGUIText;
+        }
     }
  
     void AdjustGUIText(int w, int h)

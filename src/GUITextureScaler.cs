@@ -52,10 +52,7 @@ public class GUITextureScaler : MonoBehaviour
 
             if (ScreenSizeChangeObserver != null)
             {
-                ScreenSizeChangeObserver.OnScreenSizeChanged += (int newWidth, int newHeight) => 
-                    {
-                        AdjustGUITexture(newWidth, newHeight); 
-                    };  
+                ScreenSizeChangeObserver.OnScreenSizeChanged += AdjustGUITexture;
             }
 
             AdjustGUITexture(Screen.width, Screen.height); 
@@ -68,6 +65,15 @@ public class GUITextureScaler : MonoBehaviour
 
     void Update() 
     {
+    }
+
+    // The observer may outlive this texture, so the handler goes with it.
+    void OnDestroy()
+    {
+        if (ScreenSizeChangeObserver != null)
+        {
+            ScreenSizeChangeObserver.OnScreenSizeChanged -= AdjustGUITexture;
+        }
     }
 
     void AdjustGUITexture(int w, int h)

@@ -175,31 +175,35 @@ public class POController : MonoBehaviour {
 	{
 		lang = set;	
 
-		GameObject logo = null;
-
-		foreach (Transform t in goLogoBrireRel.transform)
-	    	if (t.gameObject.name == "LogoGVGUI")
-			{
-	        	logo = t.gameObject;
-				break;
-			}
-		
-		// logosBrireRel must hold the es, en and cat logos at indices 0, 1 and 2. Any other value
-		// falls back to Spanish.
-		switch(set)
+		// goLogoBrireRel exists only with Logo, as in the setters above.
+		if(Logo)
 		{
-		  case languages.es:
-			logo.guiTexture.texture = logosBrireRel[0];
-		    break;
-		  case languages.en:
-			logo.guiTexture.texture = logosBrireRel[1];
-		    break;
-		  case languages.cat:
-			logo.guiTexture.texture = logosBrireRel[2];
-		    break;
-		  default:
-			logo.guiTexture.texture = logosBrireRel[0];
-		    break;
+			GameObject logo = null;
+
+			foreach (Transform t in goLogoBrireRel.transform)
+		    	if (t.gameObject.name == "LogoGVGUI")
+				{
+		        	logo = t.gameObject;
+					break;
+				}
+		
+			// logosBrireRel must hold the es, en and cat logos at indices 0, 1 and 2. Any other value
+			// falls back to Spanish.
+			switch(set)
+			{
+			  case languages.es:
+				logo.guiTexture.texture = logosBrireRel[0];
+			    break;
+			  case languages.en:
+				logo.guiTexture.texture = logosBrireRel[1];
+			    break;
+			  case languages.cat:
+				logo.guiTexture.texture = logosBrireRel[2];
+			    break;
+			  default:
+				logo.guiTexture.texture = logosBrireRel[0];
+			    break;
+			}
 		}
 
 		// This fires after the logo swap, so handlers already see the new lang through

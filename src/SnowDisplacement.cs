@@ -31,7 +31,7 @@ public class SnowDisplacement: MonoBehaviour {
 	void OnCollisionEnter(Collision collision)
 	{
 		// Emission is enabled in Start, so this block only runs after an exit has switched it off.
-		if(!m_SnowEffect.enableEmission)
+		if(m_SnowEffect && !m_SnowEffect.enableEmission)
 		{
 			// Spray starts only on the Snow layer above speed 6 and while racing.
 			if(m_SnowEffect && collision.gameObject.layer == LayerMask.NameToLayer("Snow") && m_Motor && m_Motor.movement.velocity.magnitude > 6f)
@@ -50,7 +50,8 @@ public class SnowDisplacement: MonoBehaviour {
 
 	void OnCollisionStay(Collision collision) 
 	{
-		if(m_Player && m_Player.IsRacing)
+		// Only snow sprays, as on enter and exit.
+		if(m_SnowEffect && collision.gameObject.layer == LayerMask.NameToLayer("Snow") && m_Player && m_Player.IsRacing)
 		{
 			m_SnowEffect.emissionRate = m_Motor.currentSpeed * m_MaxEmissionRate / m_MaxSpeed;
 			m_SnowEffect.startSize = m_Motor.currentSpeed * m_MaxEmissionSize / m_MaxSpeed;
