@@ -134,10 +134,18 @@ public class FlyThroughTests : Scene
 		Angles(30, 0.8f);
 	}
 
-	[Fact]
-	public void LookStickKeepsItsFingerWhileTheSliderIsActive()
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void LookStickKeepsItsFingerWhileTheSpeedControlIsActive(bool useSlider)
 	{
-		SliderAndStick().gameObject.SetActive(true);
+		CameraNavigation4 nav = SliderAndStick();
+		if (!useSlider)
+		{
+			nav.useSlider = false;
+			nav.touchControl = (SpeedTouchControl)Control(typeof(SpeedTouchControl));
+		}
+		nav.gameObject.SetActive(true);
 		Application.platform = RuntimePlatform.Android;
 		Input.SetTouches(T(0, TouchPhase.Began, 590, 575));
 		Frames(1);
