@@ -203,8 +203,6 @@ public class AnimatedSliderAndTouch : MonoBehaviour
             speed *= -1;
         }
 
-        float actualTime = CameraAnimation[CameraAnimationClip.name].time;
-
         float timeFinal = (float)(CameraAnimation[CameraAnimationClip.name].time + speed);
 
         // Clamped to [0, length], so the camera stops at either end instead of wrapping. E.g. time
