@@ -14,9 +14,8 @@ public class FollowCube : MonoBehaviour {
 	void Update () {
         // Copies the target's rotation and sits height units above it, 1.8 by default.
         Vector3 position = target.position;
-        Quaternion rotation = target.rotation;
         position.y += height;
-        transform.rotation = rotation;
+        transform.rotation = target.rotation;
         transform.position = position;
 	}
 }

@@ -77,10 +77,9 @@ public class POController : MonoBehaviour {
 		// A marker at the origin, turned 180 degrees about Y and kept across scenes.
 		GameObject goNorte = new GameObject();
 		goNorte.name = "Norte";
-		GameObject goNorteInstancia = goNorte;
-		goNorteInstancia.transform.position = new Vector3(0, 0, 0);
-		goNorteInstancia.transform.rotation = Quaternion.Euler(new Vector3(0, 180, 0));
-		DontDestroyOnLoad(goNorteInstancia);
+		goNorte.transform.position = Vector3.zero;
+		goNorte.transform.rotation = Quaternion.Euler(new Vector3(0, 180, 0));
+		DontDestroyOnLoad(goNorte);
 
 		if(Luz)
 		{

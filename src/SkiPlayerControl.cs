@@ -52,14 +52,9 @@ public class SkiPlayerControl : MonoBehaviour {
 	void Start() {
 		// Only the skis and the four front/back points are checked; the center points and MainBody
 		// are not.
-		bool R =true;
 		if (LeftSki == null || RightSki == null || 
 			ForcePointFrontLeft == null || ForcePointBackLeft == null ||
 			ForcePointFrontRight == null || ForcePointBackRight == null) {
-				R=false;
-			}
-
-			if (R==false) {
 			Debug.LogError(	"Some or all parameters are null. Object will be disabled");
 			// Disabling the object stops Update and FixedUpdate from reading the null references.
 			gameObject.SetActive(false);
