@@ -108,8 +108,8 @@ public class CameraNavigation4 : MonoBehaviour
 			{
 				// The joystick's x axis turns yaw and its y axis pitch; this path does not clamp
 				// pitch.
-				float y_offset = TouchJoystickRotation.position.x;
-				float x_offset = TouchJoystickRotation.position.y;
+				float x_offset = TouchJoystickRotation.position.x;
+				float y_offset = TouchJoystickRotation.position.y;
 				
 				mLastMousePos = Input.mousePosition;
 				
@@ -117,8 +117,8 @@ public class CameraNavigation4 : MonoBehaviour
 				float yawA = transform.eulerAngles.y;
 				float twistA = 0.0f;
 				
-				float resultX = pitchA + x_offset * invertedY * RotationSpeed * Time.deltaTime;
-				float resultY =  yawA  +  y_offset * RotationSpeed * Time.deltaTime;
+				float resultX = pitchA + y_offset * invertedY * RotationSpeed * Time.deltaTime;
+				float resultY =  yawA  +  x_offset * RotationSpeed * Time.deltaTime;
 				float resultZ = twistA;
 				
 				mRotation.x = resultX;
