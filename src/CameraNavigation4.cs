@@ -113,17 +113,9 @@ public class CameraNavigation4 : MonoBehaviour
 				
 				mLastMousePos = Input.mousePosition;
 				
-				float pitchA = transform.eulerAngles.x;
-				float yawA = transform.eulerAngles.y;
-				float twistA = 0.0f;
-				
-				float resultX = pitchA + y_offset * invertedY * RotationSpeed * Time.deltaTime;
-				float resultY =  yawA  +  x_offset * RotationSpeed * Time.deltaTime;
-				float resultZ = twistA;
-				
-				mRotation.x = resultX;
-				mRotation.y = resultY;
-				mRotation.z = resultZ;
+				mRotation.x = transform.eulerAngles.x + y_offset * invertedY * RotationSpeed * Time.deltaTime;
+				mRotation.y = transform.eulerAngles.y + x_offset * RotationSpeed * Time.deltaTime;
+				mRotation.z = 0.0f;
 				
 				transform.eulerAngles = mRotation;
 			}
