@@ -64,9 +64,9 @@ public class GUITextScaler : MonoBehaviour
 
         // The cast truncates, so small ratios round the font size down, e.g. 24 * 0.6 = 14.4 gives
         // 14.
-        mGUIText.fontSize = (int)((float)mOriginalSize * ratio);
+        mGUIText.fontSize = (int)(mOriginalSize * ratio);
 
-        mGUIText.pixelOffset = new Vector2((float)mOriginalX * ratio,
-                                            (float)mOriginalY * ratio);
+        mGUIText.pixelOffset = new Vector2(mOriginalX * ratio,
+                                            mOriginalY * ratio);
     }
 }

@@ -138,7 +138,7 @@ public class Player : MonoBehaviour
 			m_ScreenSizeObserver.OnScreenSizeChanged += (int newWidth, int newHeight) => 
 			{
 				// Scale to fit a 1920x1080 reference; at 960x1080 the result is min(0.5, 1) = 0.5.
-				m_Scale = Mathf.Min((float)newWidth/ 1920f, (float)newHeight / 1080f);
+				m_Scale = Mathf.Min(newWidth/ 1920f, newHeight / 1080f);
 			};
 		}
 	
@@ -148,7 +148,7 @@ public class Player : MonoBehaviour
 		m_OriginalHeight = m_GUISkin.button.fixedHeight;
 		m_OriginalSize = m_GUISkin.button.fontSize;
 		m_OriginalLabelSize = m_GUISkin.label.fontSize;
-		m_Scale = Mathf.Min((float)Screen.width/ 1920f, (float)Screen.height / 1080f);
+		m_Scale = Mathf.Min(Screen.width/ 1920f, Screen.height / 1080f);
 
 		// The start pose must be captured before ResetToInit, which writes it back onto the
 		// transform.
