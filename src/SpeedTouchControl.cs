@@ -48,8 +48,8 @@ public class SpeedTouchControl : MonoBehaviour
 		// texture's aspect, e.g. a height of 800, textureHeight 400 and textureWidth 1 give a
 		// width of 2.
 		float height = Screen.height - (paddingInferior + paddingSuperior);
-		float height2 = height / textureHeight;
-		float width = textureWidth * height2;
+		float textureScale = height / textureHeight;
+		float width = textureWidth * textureScale;
 
 		touchZone = new Rect(
 			0f, 
