@@ -342,12 +342,12 @@ public class Player : MonoBehaviour
 		
 		// Zero width lets the Rect width below apply to the status bar.
 		GUI.skin.button.fixedWidth  = 0;
-		Rect rectBnt = new Rect(10, 
+		Rect statusBar = new Rect(10, 
 		                        10, 
 		                        Screen.width - m_Scale * m_OriginalWidth - 30, 
 		                        GUI.skin.button.fixedHeight);
 		
-		GUI.Button(rectBnt, txt);
+		GUI.Button(statusBar, txt);
 
 		GUI.skin.button.fixedWidth      = fixedWidth;
 		GUI.skin.button.fixedHeight     = fixedHeight;
