@@ -133,13 +133,13 @@ public class MainGUI : MonoBehaviour {
 	void changeMaterials(Material[] matArray){
 		// renderer.materials gives this renderer its own material instances, so the swap leaves
 		// the shared assets untouched.
-		foreach(Material winMat in EXT_Mesh.renderer.materials){
+		foreach(Material meshMat in EXT_Mesh.renderer.materials){
 			foreach(Material myMat in matArray){
 				
 				// Pairs materials by the two characters at zero-based index 7 of each name. All
 				// names must follow one pattern up to that point, or no texture is copied.
-				if( string.Compare(winMat.name,7, myMat.name,7,2) ==0  ){
-					winMat.SetTexture("_MainTex",myMat.GetTexture("_MainTex"));
+				if( string.Compare(meshMat.name,7, myMat.name,7,2) ==0  ){
+					meshMat.SetTexture("_MainTex",myMat.GetTexture("_MainTex"));
 				}
 				
 			}
